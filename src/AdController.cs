@@ -48,12 +48,13 @@ public class AdController : MonoBehaviour {
 		// If no ad is ready, nothing is shown and the callback never runs, so no bonus is granted.
 		if (Advertisement.IsReady (zone)) {
 			Advertisement.Show (zone, options);
+			StartCoroutine (WaitForAd ());
 		}
 	}
 
 	/// <summary>
 	/// Freezes game time while an ad is showing, then restores the previous time scale rather than
-	/// forcing 1.
+	/// forcing 1, unless the reward set one of its own (the rollback's slow motion).
 	/// </summary>
 	IEnumerator WaitForAd () {
 		float currentTimeScale = Time.timeScale;
@@ -65,7 +66,8 @@ public class AdController : MonoBehaviour {
 			yield return null;
 		}
 
-		Time.timeScale = currentTimeScale;
+		if (Time.timeScale == 0f)
+			Time.timeScale = currentTimeScale;
 	}
 
 	void Update () {

@@ -36,7 +36,7 @@ public static AudioSource Play(string soundFX, float volume)
 
 public static AudioSource Play(string soundFX)
 {
-		return Play(soundFX, 1);
+		return Play(soundFX, 1f);
 }
 
 public static AudioSource Play(string soundFX, int variation, float volume)
