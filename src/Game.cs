@@ -86,8 +86,6 @@ public class Game : MonoBehaviour {
 	}
 
 	void OnLevelWasLoaded (int level) {
-		// A new scene starts unpaused.
-		paused = false;
 		if (Application.loadedLevelName == "Game" && currentLevel != null)
 			Instantiate(Resources.Load(currentLevel.prefabPath));
 	}

@@ -87,6 +87,7 @@ public class GameUI:MonoBehaviour
 	{
 		HideModal();
 		HidePanels();
+		currentState = type;
 
 		// Paused by default; only the default branch clears it.
 		Game.paused = true;
@@ -124,6 +125,7 @@ public class GameUI:MonoBehaviour
 	public void HideModal()
 	{
 		ShowPanels();
+		currentState = string.Empty;
 
 		Game.paused = false;
 		

@@ -1,4 +1,4 @@
-// Stands in for the game's web server: takes POST <Url>/<METHOD> on 127.0.0.1, keeps and prints each request, answers a JSON object.
+// Stands in for the game's web server: takes POST <Url>/<METHOD> on 127.0.0.1, keeps and prints each request, answers a JSON object naming the method and the count of requests taken.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,10 +48,14 @@ public class GameServer
 			}
 			string method = context.Request.Url.AbsolutePath.Trim('/');
 			string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+			int count;
 			lock (requests)
+			{
 				requests.Add((method, body));
+				count = requests.Count;
+			}
 			Console.WriteLine("[server] " + method + " " + body);
-			byte[] answer = Encoding.UTF8.GetBytes("{\"status\":\"ok\"}");
+			byte[] answer = Encoding.UTF8.GetBytes("{\"status\":\"ok\",\"method\":\"" + method + "\",\"received\":" + count + "}");
 			response.ContentType = "application/json";
 			response.ContentLength64 = answer.Length;
 			response.OutputStream.Write(answer, 0, answer.Length);

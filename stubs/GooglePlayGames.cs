@@ -141,31 +141,12 @@ namespace GooglePlayGames.Native.PInvoke
 
 namespace Com.Google.Android.Gms.Common.Api
 {
-	public class Status
-	{
-		int statusCode;
-		public Status(int statusCode) { this.statusCode = statusCode; }
-		public int getStatusCode() { return statusCode; }
-		public bool isSuccess() { return statusCode == 0; }
-	}
-
-	public class GoogleApiClient
-	{
-	}
-
-	public class PendingResult<R>
-	{
-		R result;
-		public PendingResult(R result) { this.result = result; }
-		public void setResultCallback(Action<R> callback) { callback(result); }
-	}
+	public class Status { }
+	public class GoogleApiClient { }
+	public class PendingResult<R> { }
 }
 
 namespace Com.Google.Android.Gms.Games.Stats
 {
-	public class Stats_LoadPlayerStatsResultObject
-	{
-		public Com.Google.Android.Gms.Common.Api.Status status;
-		public PlayerStats playerStats;
-	}
+	public class Stats_LoadPlayerStatsResultObject { }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 public class GameCoreTests
@@ -117,6 +118,8 @@ public class GameCoreTests
 		Register.IncreaseIterator("ads_saw");
 		Register.IncreaseIterator("ads_saw");
 		Register.SetValue("custom_flag_id", 2.5f);
+		UnityPurchasing.MarkPaid("chapter_6");
+		Chapter.get(6).Buy();
 
 		game = NewRun();
 		LevelResult result = game.GetLevelResult(1);
@@ -129,6 +132,7 @@ public class GameCoreTests
 		Assert.Equal(0, Register.GetNumber("never_set"));
 		Assert.Equal(2, Register.GenerateJson()["ads_saw"].AsInt);
 		Assert.Equal(unique, Game.GetStaticUniqueInt());
+		Assert.True(game.CheckPurchase("chapter_6"));
 	}
 
 	[Fact]

@@ -175,6 +175,15 @@ public class LevelJobsTests
 	}
 
 	[Fact]
+	public void Job19_EscapeDoesNotPauseOverADialog()
+	{
+		Game.instance.StartLevel(1);
+		TestHost.Run("frames 16", "down Escape", "frames 1");
+		Assert.Null(TestHost.Find("Paused"));
+		Assert.NotNull(TestHost.Find("Scenario"));
+	}
+
+	[Fact]
 	public void Job20_CargoOnARopeToTheFinish()
 	{
 		TestHost.Pass(1, 1, 2, 3, 4);

@@ -14,6 +14,17 @@ public class MenuJobsTests
 	public MenuJobsTests() { TestHost.StartGame(); }
 
 	[Fact]
+	public void Job1_StartMakesTheOneGameWithItsDataAndMenuMusic()
+	{
+		Assert.Single(Object.FindObjectsOfType<Game>());
+		Assert.Equal(17, Level.array.Count);
+		Assert.Equal(6, Chapter.array.Count);
+		Assert.Same(Resources.Load("music/main"), AudioController.instance.music.clip);
+		TestHost.Run("scene Menu", "frames 2");
+		Assert.Single(Object.FindObjectsOfType<Game>());
+	}
+
+	[Fact]
 	public void Job2_StatsAndButtonsSwitchWithLives()
 	{
 		TestHost.Pass(3, 1);
