@@ -160,6 +160,7 @@ namespace Example
 					break;
 				case 5:
 					controller.cargoPrefab = cargo;
+					Box("Ground", level, 0, -0.45f, 10, 0.5f, "Platform");
 					Spr("Alarm", level, 4, 3).AddComponent<DecorAlarm>();
 					ChainController chain = Go("Chain", level, 0, 9).AddComponent<ChainController>();
 					chain.point1 = Go("Point 1", chain.gameObject, -2, 0);

@@ -253,11 +253,14 @@ public class LevelJobsTests
 	{
 		TestHost.Pass(1, 1, 2, 3, 4);
 		TestHost.PlayLevel(5);
-		GameObject cargo = TestHost.Find("Cargo(Clone)"), platform = TestHost.Find("Platform");
-		cargo.SendMessage("OnCollisionEnter2D", new Collision2D { collider = platform.GetComponent<BoxCollider2D>(), relativeVelocity = new Vector2(0, 9) });
+		TestHost.Fly(20);
+		TestHost.Run("frames 100");
 		Assert.False(Level.failed);
-		cargo.SendMessage("OnCollisionEnter2D", new Collision2D { collider = platform.GetComponent<BoxCollider2D>(), relativeVelocity = new Vector2(0, 11) });
+		TestHost.Fly(42);
+		TestHost.Run("frames 110");
 		Assert.True(Level.failed);
+		Assert.False(Level.finished);
+		Assert.NotNull(Rocket);
 		Assert.Equal(4, Game.instance.lifes);
 	}
 

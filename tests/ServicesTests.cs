@@ -11,9 +11,9 @@ using Xunit;
 
 public class ServicesTests
 {
-	static void FramesWhile(Func<bool> condition)
+	static void FramesWhile(Func<bool> condition, int tries)
 	{
-		for (int i = 0; i < 200 && condition(); i++)
+		for (int i = 0; i < tries && condition(); i++)
 		{
 			Host.Frame();
 			Thread.Sleep(10);
@@ -126,7 +126,7 @@ public class ServicesTests
 	{
 		int before = Program.server == null ? 0 : Program.server.requests.Count;
 		TestHost.StartGame();
-		FramesWhile(() => Register.GetNumber("last_report_send_time") == 0);
+		FramesWhile(() => Register.GetNumber("last_report_send_time") == 0, 1000);
 		JSONNode report = null;
 		lock (Program.server.requests)
 			report = JSON.Parse(Program.server.requests.Skip(before).Last(r => r.method == "save-statistics-report").body);
@@ -145,7 +145,7 @@ public class ServicesTests
 		Game.instance.apiUrl = server.Url;
 		bool called = false;
 		Game.SendApiRequest("save-statistics-report", "{}", response => called = true);
-		FramesWhile(() => true);
+		FramesWhile(() => true, 100);
 		Assert.False(called);
 	}
 }

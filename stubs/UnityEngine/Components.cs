@@ -131,10 +131,11 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
-			Rigidbody2D[] bodies = Object.FindObjectsOfType<Rigidbody2D>();
-			foreach (Rigidbody2D body in bodies)
+			Dictionary<Rigidbody2D, Vector2> start = new Dictionary<Rigidbody2D, Vector2>();
+			foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
 			{
 				if (body.isKinematic || body.asleep) continue;
+				start[body] = body.transform.position;
 				body.velocity += gravity * body.gravityScale * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
 				if (body.angularVelocity != 0) body.rotation += body.angularVelocity * dt;
@@ -142,6 +143,9 @@ namespace UnityEngine
 			for (int pass = 0; pass < 4; pass++)
 				foreach (AnchoredJoint2D joint in Object.FindObjectsOfType<AnchoredJoint2D>())
 					if (joint.enabled && joint.connectedBody) Constrain(joint);
+			// A body that a joint pulled moves on with the speed it was pulled at.
+			foreach (KeyValuePair<Rigidbody2D, Vector2> pair in start)
+				pair.Key.velocity = ((Vector2)pair.Key.transform.position - pair.Value) / dt;
 			Collide();
 		}
 
@@ -152,13 +156,11 @@ namespace UnityEngine
 			Vector2 a = joint.transform.TransformPoint(joint.anchor), b = other.transform.TransformPoint(joint.connectedAnchor);
 			float gap = Vector2.Distance(a, b) - distance;
 			if (gap <= 0) return;
-			Vector2 dir = (b - a).normalized;
-			Rigidbody2D moved = body != null && !body.isKinematic ? body : !other.isKinematic ? other : null;
-			if (moved == null) return;
-			if (moved == other) dir = -dir;
-			moved.transform.position += (Vector3)(dir * gap);
-			float outward = Vector2.Dot(moved.velocity, dir);
-			if (outward < 0) moved.velocity -= dir * outward;
+			Vector2 pull = (b - a).normalized * gap;
+			bool first = body != null && !body.isKinematic, second = !other.isKinematic;
+			if (first && second) pull *= 0.5f;
+			if (first) body.transform.position += (Vector3)pull;
+			if (second) other.transform.position -= (Vector3)pull;
 		}
 
 		static void Collide()
