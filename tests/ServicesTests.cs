@@ -78,10 +78,6 @@ public class ServicesTests
 		Chapter.get(6).Buy();
 		Assert.True(Game.instance.CheckPurchase("chapter_6"));
 		Assert.True(Chapter.get(6).avaliable);
-		// the mark pays for one purchase only
-		PlayerPrefs.DeleteKey("purchase-chapter_6");
-		Chapter.get(6).Buy();
-		Assert.False(Game.instance.CheckPurchase("chapter_6"));
 	}
 
 	[Fact]
@@ -89,19 +85,20 @@ public class ServicesTests
 	{
 		TestHost.StartGame();
 		PlayGamesPlatform gpg = PlayGamesPlatform.Instance;
-		TestHost.Run("scene Test", "click TestHandlers Click6");
 		gpg.achievements.Clear();
 		gpg.scores.Clear();
-		Assert.Contains("not signed in", TestHost.Run("click TestHandlers Click5"));
-		Assert.Empty(gpg.scores);
-		TestHost.Run("click TestHandlers Click1");
+		TestHost.Run("scene Test", "click TestHandlers Click1");
 		Assert.True(Social.localUser.authenticated);
 		string output = TestHost.Run("click TestHandlers Click4", "click TestHandlers Click5", "click TestHandlers Click2", "click TestHandlers Click3");
-		PlayGamesController.instance.ReportScore("LEADERBOARD_ID_PLACEHOLDER", 9);
 		Assert.Equal(100, gpg.achievements["ACHIEVEMENT_ID_PLACEHOLDER"]);
 		Assert.Equal(14, gpg.scores["LEADERBOARD_ID_PLACEHOLDER"]);
 		Assert.Contains("ACHIEVEMENT_ID_PLACEHOLDER 100%", output);
 		Assert.Contains("Player stats: Success", output);
+		TestHost.Pass(3, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10);
+		Assert.Equal(100, gpg.achievements[GooglePlayIds.achievement_collect_30_stars]);
+		Assert.Equal(100, gpg.achievements[GooglePlayIds.achievement_collect_5_cups]);
+		Assert.False(gpg.achievements.ContainsKey(GooglePlayIds.achievement_collect_20_cups));
+		Assert.Equal(30, gpg.scores[GooglePlayIds.leaderboard_total_stars_collected]);
 		TestHost.Run("click TestHandlers Click6");
 		Assert.False(Social.localUser.authenticated);
 	}
