@@ -68,7 +68,6 @@ public class Game : MonoBehaviour {
 		Chapter.init();
 		Level.PostInit();
 
-		levelResults.Clear();
 		JSONArray progress = JSON.Parse(PlayerPrefs.GetString("progress", "[]")).AsArray;
 		for (int i = 0; i < progress.Count; i++)
 		{

@@ -140,8 +140,9 @@ namespace UnityEngine
 				body.transform.position += (Vector3)(body.velocity * dt);
 				if (body.angularVelocity != 0) body.rotation += body.angularVelocity * dt;
 			}
+			AnchoredJoint2D[] joints = Object.FindObjectsOfType<AnchoredJoint2D>();
 			for (int pass = 0; pass < 4; pass++)
-				foreach (AnchoredJoint2D joint in Object.FindObjectsOfType<AnchoredJoint2D>())
+				foreach (AnchoredJoint2D joint in joints)
 					if (joint.enabled && joint.connectedBody) Constrain(joint);
 			// A body that a joint pulled moves on with the speed it was pulled at.
 			foreach (KeyValuePair<Rigidbody2D, Vector2> pair in start)
