@@ -5,9 +5,9 @@ public class AudioController : MonoBehaviour
 public static AudioController instance;
 
 // Use this for initialization
-void Start()
+void Awake()
 {
-		// Set in Start, so static calls made before this Start runs fail on a null instance.
+		// Set in Awake, so other objects' Start can already play sounds.
 		instance = this;
 }
 
@@ -56,8 +56,9 @@ public static AudioSource PlayMusic(string music)
 		AudioClip aud = Resources.Load("music/" + music) as AudioClip;
 		if (aud != null)
 		{
-				// Replaces the music reference without stopping the earlier source, so an old
-				// track keeps looping.
+				// Stops the earlier track before the new source replaces it.
+				if (instance.music != null)
+						instance.music.Stop();
 				instance.music = instance.gameObject.AddComponent<AudioSource>();
 				instance.music.clip = aud;
 				instance.music.loop = true;

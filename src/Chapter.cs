@@ -184,7 +184,7 @@ public class Chapter
 			}
 			// Orders each chapter's levels by ascending orderNumber.
 			chapter.levels.Sort(delegate(Level x, Level y) {
-				return x.orderNumber > y.orderNumber ? 1 : -1;
+				return x.orderNumber.CompareTo(y.orderNumber);
 			});
 		}
 
@@ -193,6 +193,8 @@ public class Chapter
 		array.Sort(delegate(Chapter a, Chapter b) {
 			if (a.type == TYPE_CAMPAIGN && b.type != TYPE_CAMPAIGN)
 				return -1;
+			else if (a.type != TYPE_CAMPAIGN && b.type == TYPE_CAMPAIGN)
+				return 1;
 			else if (a.type == TYPE_CAMPAIGN && b.type == TYPE_CAMPAIGN)
 			{
 				return a.previousChapterId.CompareTo(b.previousChapterId);

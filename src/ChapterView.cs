@@ -179,9 +179,13 @@ public class ChapterView : MonoBehaviour {
 		}
 
 
-		// A chapter with exactly one available level starts that level directly, skipping level
-		// select.
-		if(this.chapterResult != null && this.chapterResult.GetAvailableLevelsCount() == 1)
+		// Under 50 pixels between press and release counts as a tap; a larger move is a swipe and
+		// opens nothing.
+		dist = Vector2.Distance(this.startMousePosition,new Vector2(Input.mousePosition.x , Input.mousePosition.y) );
+
+		// A tap on a chapter with exactly one available level starts that level directly, skipping
+		// level select.
+		if(dist < 50 && this.chapterResult != null && this.chapterResult.GetAvailableLevelsCount() == 1)
 		{
 			Level lvl = this.chapterResult.GetAnyAvailableLevel();
 			if(lvl != null)
@@ -199,9 +203,6 @@ public class ChapterView : MonoBehaviour {
 
 		}
 		
-		// Under 50 pixels between press and release counts as a tap; a larger move is a swipe and
-		// opens nothing.
-		dist = Vector2.Distance(this.startMousePosition,new Vector2(Input.mousePosition.x , Input.mousePosition.y) );
 		if(dist < 50)
 		{
 			MenuUI.showFrame(2);

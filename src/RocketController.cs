@@ -39,8 +39,8 @@ public class RocketController : MonoBehaviour {
 	public bool leftTurbineActive = false;
 	public bool rightTurbineActive = false;
 	
-	private int leftTouch=0;
-	private int rightTouch=0;
+	private int leftTouch=-1;
+	private int rightTouch=-1;
 	private bool dead = false;
 	private bool paused = false;
     public bool turbineRightAlwaysOnActive = false;
@@ -233,7 +233,7 @@ public class RocketController : MonoBehaviour {
             {
                 if (touch.position.x < Screen.width/2)
                 {
-                    if (this.leftTouch == 0)
+                    if (this.leftTouch == -1)
                     {
                         this.leftTurbineOn();
                         this.leftTouch = touch.fingerId;
@@ -241,7 +241,7 @@ public class RocketController : MonoBehaviour {
                 }            
                 else
                 {
-                    if (this.rightTouch == 0)
+                    if (this.rightTouch == -1)
                     {
                         this.rightTurbineOn();
                         this.rightTouch = touch.fingerId;
@@ -253,12 +253,12 @@ public class RocketController : MonoBehaviour {
                 if (this.leftTouch == touch.fingerId)
                 {
                     this.leftTurbineOff();
-                    this.leftTouch = 0;
+                    this.leftTouch = -1;
                 }
                 if (this.rightTouch == touch.fingerId)
                 {
                     this.rightTurbineOff();
-                    this.rightTouch = 0;
+                    this.rightTouch = -1;
                 }
             }
         }

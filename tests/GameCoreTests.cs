@@ -106,6 +106,12 @@ public class GameCoreTests
 		Assert.True(Chapter.get(4).hidden);
 		PlayerPrefs.SetInt("purchase-chapter_6", 1);
 		Assert.True(chapter6.avaliable);
+
+		// Campaign chapters sort first, whatever the order of a DLC chapter.
+		Host.RegisterAsset("json/chapters", new TextAsset("{\"RECORDS\":[{\"id\":5,\"type\":\"free-dlc\",\"order\":0}," +
+			"{\"id\":1,\"type\":\"campaign\",\"order\":5},{\"id\":2,\"type\":\"campaign\",\"previous_chapter_id\":1,\"order\":6}]}"));
+		Chapter.init();
+		Assert.Equal(new[] { 1, 2, 5 }, Chapter.array.ConvertAll(chapter => chapter.id));
 	}
 
 	[Fact]

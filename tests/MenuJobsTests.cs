@@ -132,7 +132,10 @@ public class MenuJobsTests
 	[Fact]
 	public void Job6_ChapterWithOneLevelStartsIt()
 	{
-		TestHost.Run("click PlayButton onClick", "frames 1", "click Chapter(Clone) OnPress", "frames 20");
+		TestHost.Run("click PlayButton onClick", "frames 1", "mouse down 600 600", "frames 1", "mouse up 100 600", "frames 1");
+		TestHost.Run("click Chapter(Clone) OnPress", "frames 20");
+		Assert.Equal("Menu", Application.loadedLevelName);
+		TestHost.Run("mouse down 100 600", "frames 1", "mouse up 100 600", "frames 1", "click Chapter(Clone) OnPress", "frames 20");
 		Assert.Equal("Game", Application.loadedLevelName);
 		Assert.NotNull(TestHost.Find("level_1(Clone)"));
 	}

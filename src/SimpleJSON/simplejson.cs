@@ -223,7 +223,7 @@ namespace SimpleJSON
                     text1 += ", ";
                 }
                 text1 = text1 + "\n" + text;
-                text1 += string.Format("\"{0}\": {1}", current.Key, current.Value.ToJSON(prefix + 1));
+                text1 += string.Format("\"{0}\": {1}", JSONNode.Escape(current.Key), current.Value.ToJSON(prefix + 1));
             }
             text1 = text1 + "\n" + text + "}";
             return text1;
