@@ -3,17 +3,17 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Level jobs of the plan (13 to 22) played through the example's Game and Test scenes.
-public class LevelJobsTests
+// Levels, played through the example's Game and Test scenes.
+public class LevelTests
 {
 	static LevelController Level { get { return LevelController.GetInstance(); } }
 	static GameObject Rocket { get { return TestHost.Find("Rocket"); } }
 	static bool Star(int n) { return TestHost.Find("Option " + n).transform.Find("StatusYes").gameObject.activeSelf; }
 
-	public LevelJobsTests() { TestHost.StartGame(); }
+	public LevelTests() { TestHost.StartGame(); }
 
 	[Fact]
-	public void Job13_StartDialogTutorialAndGoal()
+	public void StartDialogTutorialAndGoal()
 	{
 		TestHost.Run("click PlayButton onClick", "frames 1", "click Chapter(Clone) OnPress", "frames 16");
 		Assert.NotNull(TestHost.Find("atmosphere"));
@@ -33,7 +33,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job14_FlightFloorWallsCameraAndJet()
+	public void FlightFloorWallsCameraAndJet()
 	{
 		TestHost.PlayLevel(3);
 		TestHost.Run("frames 20");
@@ -52,7 +52,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job14_ScrollerCameraAndSpeedSwitch()
+	public void ScrollerCameraAndSpeedSwitch()
 	{
 		TestHost.Pass(1, 1, 2, 3);
 		TestHost.PlayLevel(4);
@@ -65,7 +65,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job15_FinishStarsDialogResultAndNext()
+	public void FinishStarsDialogResultAndNext()
 	{
 		TestHost.PlayLevel(1);
 		TestHost.Fly(80);
@@ -95,7 +95,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job16_CrashCostsALifeAndRestartOrAd()
+	public void CrashCostsALifeAndRestartOrAd()
 	{
 		TestHost.Pass(1, 1);
 		TestHost.PlayLevel(2);
@@ -121,7 +121,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job17_RollbackAfterAdOnce()
+	public void RollbackAfterAdOnce()
 	{
 		TestHost.Pass(1, 1);
 		TestHost.PlayLevel(2);
@@ -141,7 +141,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job18_CollectItemsAndBonus()
+	public void CollectItemsAndBonus()
 	{
 		TestHost.PlayLevel(1);
 		TestHost.Fly(80);
@@ -156,7 +156,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job19_PauseResumeMenu()
+	public void PauseResumeMenu()
 	{
 		TestHost.Pass(1, 1, 2);
 		TestHost.PlayLevel(3);
@@ -175,7 +175,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job19_EscapeDoesNotPauseOverADialog()
+	public void EscapeDoesNotPauseOverADialog()
 	{
 		Game.instance.StartLevel(1);
 		TestHost.Run("frames 16", "down Escape", "frames 1");
@@ -184,7 +184,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job20_CargoOnARopeToTheFinish()
+	public void CargoOnARopeToTheFinish()
 	{
 		TestHost.Pass(1, 1, 2, 3, 4);
 		TestHost.PlayLevel(5);
@@ -212,7 +212,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job21_LevelObjectsAndDecorationsRun()
+	public void LevelObjectsAndDecorationsRun()
 	{
 		TestHost.Pass(1, 1, 2, 3, 4, 5, 6, 7, 8, 9);
 		TestHost.PlayLevel(1);
@@ -249,7 +249,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job16_HardCargoHitFails()
+	public void HardCargoHitFails()
 	{
 		TestHost.Pass(1, 1, 2, 3, 4);
 		TestHost.PlayLevel(5);
@@ -265,7 +265,7 @@ public class LevelJobsTests
 	}
 
 	[Fact]
-	public void Job22_TestSceneStartsALevel()
+	public void TestSceneStartsALevel()
 	{
 		TestHost.Run("scene Test", "frames 20");
 		Assert.Equal("Game", Application.loadedLevelName);

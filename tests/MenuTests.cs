@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Menu jobs of the plan (2 to 6, 9) played through the example's Menu scene.
-public class MenuJobsTests
+// The menu's screens, played through the example's Menu scene.
+public class MenuTests
 {
 	static string Text(string name) { return TestHost.Find(name).GetComponent<Text>().text; }
 
@@ -11,10 +11,10 @@ public class MenuJobsTests
 
 	static bool Shown(GameObject parent, string child) { return parent.transform.Find(child).gameObject.activeSelf; }
 
-	public MenuJobsTests() { TestHost.StartGame(); }
+	public MenuTests() { TestHost.StartGame(); }
 
 	[Fact]
-	public void Job1_StartMakesTheOneGameWithItsDataAndMenuMusic()
+	public void StartMakesTheOneGameWithItsDataAndMenuMusic()
 	{
 		Assert.Single(Object.FindObjectsOfType<Game>());
 		Assert.Equal(17, Level.array.Count);
@@ -25,7 +25,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void Job2_StatsAndButtonsSwitchWithLives()
+	public void StatsAndButtonsSwitchWithLives()
 	{
 		TestHost.Pass(3, 1);
 		Host.Frame();
@@ -45,7 +45,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void Job3_DebugButtonsAndCountdown()
+	public void DebugButtonsAndCountdown()
 	{
 		TestHost.Run("click CloseButton onClick2", "frames 1");
 		Assert.Equal("4", Text("Lifes"));
@@ -60,7 +60,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void Job4_ChapterListStatesSwitchAndBack()
+	public void ChapterListStatesSwitchAndBack()
 	{
 		Assert.Contains("[notifications] scheduled", TestHost.Run("click PlayButton onClick", "frames 2"));
 		GameObject first = Card(0), second = Card(1);
@@ -89,7 +89,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void Job4_FullChapterShowsComplete()
+	public void FullChapterShowsComplete()
 	{
 		TestHost.Pass(3, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10);
 		TestHost.Run("click PlayButton onClick", "frames 1");
@@ -98,7 +98,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void Job5And6_LevelListPagesStatesAndStart()
+	public void LevelListPagesStatesAndStart()
 	{
 		TestHost.Pass(2, 1);
 		TestHost.Run("click PlayButton onClick", "frames 1", "click Chapter(Clone) OnPress", "frames 1");
@@ -119,7 +119,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void Job6_NoLivesGoesBackToMainFrame()
+	public void NoLivesGoesBackToMainFrame()
 	{
 		TestHost.Pass(1, 1);
 		TestHost.Run("click PlayButton onClick", "frames 1", "click Chapter(Clone) OnPress", "frames 1");
@@ -130,7 +130,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void Job6_ChapterWithOneLevelStartsIt()
+	public void ChapterWithOneLevelStartsIt()
 	{
 		TestHost.Run("click PlayButton onClick", "frames 1", "mouse down 600 600", "frames 1", "mouse up 100 600", "frames 1");
 		TestHost.Run("click Chapter(Clone) OnPress", "frames 20");
@@ -141,7 +141,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void Job9_SwipePagingSnapsToCells()
+	public void SwipePagingSnapsToCells()
 	{
 		TestHost.Pass(1, 1);
 		TestHost.Run("click PlayButton onClick", "frames 1", "click Chapter(Clone) OnPress", "frames 1");
