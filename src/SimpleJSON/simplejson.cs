@@ -121,7 +121,7 @@ namespace SimpleJSON
 				// nothing matches, and the catch turns that into a null return.
 				KeyValuePair<string, JSONNode> item = (from k in this.m_Dict
 				where k.Value == aNode
-				select k).First<KeyValuePair<string, JSONNode>>();
+				select k).First();
 				this.m_Dict.Remove(item.Key);
 				return aNode;
 			}
@@ -135,28 +135,18 @@ namespace SimpleJSON
 		{
 			get
 			{
-				using (Dictionary<string, JSONNode>.Enumerator enumerator = this.m_Dict.GetEnumerator())
+				foreach (KeyValuePair<string, JSONNode> N in this.m_Dict)
 				{
-					while (enumerator.MoveNext())
-					{
-						KeyValuePair<string, JSONNode> N = enumerator.Current;
-						yield return N.Value;
-					}
-					yield break;
+					yield return N.Value;
 				}
 			}
 		}
 
 		public IEnumerator GetEnumerator()
 		{
-			using (Dictionary<string, JSONNode>.Enumerator enumerator = this.m_Dict.GetEnumerator())
+			foreach (KeyValuePair<string, JSONNode> N in this.m_Dict)
 			{
-				while (enumerator.MoveNext())
-				{
-					KeyValuePair<string, JSONNode> N = enumerator.Current;
-					yield return N;
-				}
-				yield break;
+				yield return N;
 			}
 		}
 
@@ -171,15 +161,7 @@ namespace SimpleJSON
 				{
 					text += ", ";
 				}
-				string text2 = text;
-				text = string.Concat(new string[]
-				{
-					text2,
-					"\"",
-					JSONNode.Escape(current.Key),
-					"\":",
-					current.Value.ToString()
-				});
+				text += "\"" + JSONNode.Escape(current.Key) + "\":" + current.Value.ToString();
 			}
 			text += "}";
 			return text;
@@ -196,15 +178,7 @@ namespace SimpleJSON
 					text += ", ";
 				}
 				text = text + "\n" + aPrefix + "   ";
-				string text2 = text;
-				text = string.Concat(new string[]
-				{
-					text2,
-					"\"",
-					JSONNode.Escape(current.Key),
-					"\" : ",
-					current.Value.ToString(aPrefix + "   ")
-				});
+				text += "\"" + JSONNode.Escape(current.Key) + "\" : " + current.Value.ToString(aPrefix + "   ");
 			}
 			text = text + "\n" + aPrefix + "}";
 			return text;
@@ -214,19 +188,19 @@ namespace SimpleJSON
 		{
             // Indent is two spaces per nesting level plus one, so prefix 0 gives 2 spaces and
             // prefix 1 gives 4.
-            string text = new string(' ', (prefix + 1) * 2);
-            string text1 = "{ ";
+            string indent = new string(' ', (prefix + 1) * 2);
+            string text = "{ ";
             foreach (KeyValuePair<string, JSONNode> current in this.m_Dict)
             {
-                if (text1.Length > 3)
+                if (text.Length > 3)
                 {
-                    text1 += ", ";
+                    text += ", ";
                 }
-                text1 = text1 + "\n" + text;
-                text1 += string.Format("\"{0}\": {1}", JSONNode.Escape(current.Key), current.Value.ToJSON(prefix + 1));
+                text = text + "\n" + indent;
+                text += string.Format("\"{0}\": {1}", JSONNode.Escape(current.Key), current.Value.ToJSON(prefix + 1));
             }
-            text1 = text1 + "\n" + text + "}";
-            return text1;
+            text = text + "\n" + indent + "}";
+            return text;
 		}
 
 		public override void Serialize(BinaryWriter aWriter)
