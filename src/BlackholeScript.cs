@@ -42,7 +42,7 @@ public class BlackholeScript : MonoBehaviour {
 			// Each ring is offset by i/15 of a cycle, and time*0.2 makes one cycle last 5 seconds.
 			// The ease 1-(1-v)^4 keeps rings large for most of the cycle before they shrink fast.
 			// Alpha rises as scale falls.
-			var val = time * 0.2f + (float)(i) / (float)circlesCount;
+			var val = time * 0.2f + (float)i / circlesCount;
 			val = 1 - (val % 1);
 			val = 1 - Mathf.Pow (1 - val, 4);
 

@@ -81,8 +81,8 @@ public class Cargo : MonoBehaviour {
 		dif.x = transform.position.x - rocket.transform.position.x;
 		dif.y = rocket.transform.position.y - transform.position.y;
 		Vector3 angle = new Vector3();
-		// The Atan2 result in radians is converted to degrees, and 57.29578 is 180/PI.
-		angle.z = Mathf.Atan2(dif.x, dif.y) * 57.29578f;
+		// The Atan2 result in radians is converted to degrees.
+		angle.z = Mathf.Atan2(dif.x, dif.y) * Mathf.Rad2Deg;
 		ropeContainer.transform.eulerAngles = angle;
 		float dist = Vector2.Distance(dif, Vector2.zero);
 

@@ -49,7 +49,7 @@ public class ChainController : MonoBehaviour {
 
 		GameObject prevLink = null;
 		for (int i = 0; i <= count; i++) {
-			float p = (float) i / count;
+			float p = i / count;
 			GameObject link = new GameObject ();
 			link.name = "Link " + i;
 			link.transform.SetParent (gameObject.transform);

@@ -171,7 +171,7 @@ public class Chapter
 				record["stars_to_unlock"].AsInt,
 				record["price"].AsFloat,
 				record["order"].AsInt,
-				record["active"].AsInt == 1 ? true : false,
+				record["active"].AsInt == 1,
 				record["product_id"].Value
 				
 			);

@@ -66,7 +66,7 @@ public class ChapterSelect : MonoBehaviour {
 				lastAvaliableChapterIndex = i;
 			}
 			
-			GameObject container = GameObject.Instantiate(this.prefab) as GameObject;
+			GameObject container = GameObject.Instantiate(this.prefab);
 			container.GetComponent<ChapterView>().InitChapter(chapter);
 			container.transform.SetParent(listContainer.transform);
 			// Chapters sit 350 units apart horizontally, e.g. index 3 at x = 1050.

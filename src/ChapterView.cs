@@ -115,7 +115,7 @@ public class ChapterView : MonoBehaviour {
 		this.chapterResult = Game.instance.GetChapterResult(this.chapter.id);
 
 		// An unpaid DLC chapter shows only the buy state, ahead of any sequence or star check.
-		if(this.chapter.type == "paid-dlc" && !this.chapter.alreadyPaid)
+		if(this.chapter.type == Chapter.TYPE_PAID_DLC && !this.chapter.alreadyPaid)
 		{
 			this.buy.SetActive(true);
 		}
@@ -169,7 +169,7 @@ public class ChapterView : MonoBehaviour {
 		AudioController.PlayTap();
 
 		// Buying does not return; if the chapter is also available the code below still runs.
-		if(this.chapter.type == "paid-dlc" && !this.chapter.alreadyPaid)
+		if(this.chapter.type == Chapter.TYPE_PAID_DLC && !this.chapter.alreadyPaid)
 		{
 			this.chapter.Buy();
 		}

@@ -66,9 +66,7 @@ public class FailedModal : MonoBehaviour {
 	private static FailedModal instance;
 	public static FailedModal GetInstance()
 	{
-		// The found object is unused; the static instance set in Start is returned, which is null
-		// before Start runs.
-		GameObject GO = GameObject.Find("MapFailed");
+		// The static instance set in Start is returned, which is null before Start runs.
 		return FailedModal.instance;
 	}
 }

@@ -52,7 +52,7 @@ public class Level
 			// Hits Resources.Load on every read.
 			UnityEngine.Object level = Resources.Load(prefabPath);
 			
-			return level == null ? false : true;
+			return level != null;
 		}
 	}
 
@@ -170,7 +170,7 @@ public class Level
 		{
 			JSONNode record = records[i].AsObject;
             // Inactive records are dropped, so every stored Level has active set to true.
-            bool active = record["active"].AsInt == 1 ? true : false;
+            bool active = record["active"].AsInt == 1;
             if (active)
             {
                 array.Add(new Level(
@@ -217,7 +217,7 @@ public class Level
             {
                 // l.chapter is read only when the chapterIds differ. A missing chapter there makes
                 // Chapter.get return null and this line throw.
-                if (l.chapterId == prev.chapterId || (l.chapter.type == "campaign" && prev.chapter.type == "campaign"))
+                if (l.chapterId == prev.chapterId || (l.chapter.type == Chapter.TYPE_CAMPAIGN && prev.chapter.type == Chapter.TYPE_CAMPAIGN))
                     l.previouseLevel = prev;
             }
 

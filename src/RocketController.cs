@@ -118,7 +118,7 @@ public class RocketController : MonoBehaviour {
             
             if (destroyEffect != null)
             {
-                GameObject effect = Object.Instantiate(destroyEffect) as GameObject;
+                GameObject effect = Object.Instantiate(destroyEffect);
                 effect.transform.SetParent(this.gameObject.transform.parent);
                 effect.transform.localPosition = this.gameObject.transform.localPosition;
             }

@@ -14,7 +14,7 @@ public class WindSensitiveDecorController : MonoBehaviour
         this.time = Random.Range(0f, 10f);
         // rotation.z is a quaternion component. Doubling it approximates the angle in radians only
         // for small tilts.
-        this.baseRotation = base.transform.rotation.z * Mathf.Rad2Deg * 2;
+        this.baseRotation = transform.rotation.z * Mathf.Rad2Deg * 2;
     }
     
     void Update()
