@@ -74,7 +74,7 @@ public class BlackholeScript : MonoBehaviour {
 		}
 	}
 	
-	void MagnitPlayer() {
+	void MagnetPlayer() {
 		var player = GameObject.FindWithTag ("Player");
 		if (player != null) {
 			var dist = Vector2.Distance(player.transform.position, transform.position);
@@ -106,7 +106,7 @@ public class BlackholeScript : MonoBehaviour {
 		layer3.transform.eulerAngles = new Vector3(0, 0, GetCameraY());
 		layer4.transform.eulerAngles = new Vector3(0, 0, -GetCameraY());
 
-		MagnitPlayer();
+		MagnetPlayer();
 		UpdateCircles();
 	}
 

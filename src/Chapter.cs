@@ -67,8 +67,8 @@ public class Chapter
 			
 			if (type == TYPE_CAMPAIGN)
 			{
-				ChapterResult chaperResult = Game.instance.GetChapterResult(id);
-				if (chaperResult.GetAvailableLevelsCount() > 0)
+				ChapterResult chapterResult = Game.instance.GetChapterResult(id);
+				if (chapterResult.GetAvailableLevelsCount() > 0)
 					return true;
 			}
 			return false;

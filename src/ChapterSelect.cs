@@ -17,16 +17,16 @@ public class ChapterSelect : MonoBehaviour {
 
 
     }
-	private bool showCampaignBrunch = false;
+	private bool showCampaignBranch = false;
 
 	public void SwitchChaptersList()
 	{
-		this.BuildChaptersList(!showCampaignBrunch);
+		this.BuildChaptersList(!showCampaignBranch);
 	}
 
-	public void BuildChaptersList(bool showCampaignBrunch)
+	public void BuildChaptersList(bool showCampaignBranch)
 	{
-		this.showCampaignBrunch = showCampaignBrunch;
+		this.showCampaignBranch = showCampaignBranch;
 
 		// Caps the loop at 100 destroyed children and logs an error if the cap is reached.
 		int iterations = 100;
@@ -44,7 +44,7 @@ public class ChapterSelect : MonoBehaviour {
 		}
 
 		List<Chapter> chaptersCollection;
-		if(this.showCampaignBrunch)
+		if(this.showCampaignBranch)
 		{
 			chaptersCollection = Game.instance.GetCampaignChapters();
 		}

@@ -207,10 +207,10 @@ public class ChapterView : MonoBehaviour {
 		{
 			MenuUI.showFrame(2);
 			
-			GameObject LevelsController = GameObject.Find("Level Select");
+			GameObject levelSelect = GameObject.Find("Level Select");
 			
 			// Level select must be active first, since GameObject.Find skips inactive objects.
-			LevelsController.GetComponent<LevelSelect>().InitView(this.chapter);
+			levelSelect.GetComponent<LevelSelect>().InitView(this.chapter);
 			
 			GameObject.Find("Level Select").GetComponent<SwipeSnap>().SwipeToSlide(0);
 		}

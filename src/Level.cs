@@ -29,7 +29,7 @@ public class Level
     public int bonus_time_limit;
     public bool active;
 
-    public Level previouseLevel;
+    public Level previousLevel;
 
 	public static List<Level> array;
 
@@ -130,7 +130,7 @@ public class Level
 	public Level previous
 	{
 		get {
-            return this.previouseLevel;
+            return this.previousLevel;
         }
 	}
 
@@ -141,7 +141,7 @@ public class Level
             // last level in a chain.
             foreach (Level l in Level.array)
             {
-                if (l.previouseLevel != null && this.id == l.previouseLevel.id)
+                if (l.previousLevel != null && this.id == l.previousLevel.id)
                     return l;
             }
 
@@ -218,7 +218,7 @@ public class Level
                 // l.chapter is read only when the chapterIds differ. A missing chapter there makes
                 // Chapter.get return null and this line throw.
                 if (l.chapterId == prev.chapterId || (l.chapter.type == Chapter.TYPE_CAMPAIGN && prev.chapter.type == Chapter.TYPE_CAMPAIGN))
-                    l.previouseLevel = prev;
+                    l.previousLevel = prev;
             }
 
             prev = l;

@@ -246,10 +246,10 @@ public class LevelController : MonoBehaviour {
     
     public void ShowFailedModalWithDelay(float delay)
     {
-        StartCoroutine(this.ShowFailedModalWithDelayEnumberator(delay));
+        StartCoroutine(this.ShowFailedModalWithDelayEnumerator(delay));
     }
      
-    IEnumerator ShowFailedModalWithDelayEnumberator(float delay)
+    IEnumerator ShowFailedModalWithDelayEnumerator(float delay)
     {
         yield return new WaitForSeconds(delay);
         GameUI.GetInstance().ShowModal("map-failed");

@@ -19,6 +19,6 @@ public class PlayButton : MonoBehaviour {
 	{
 		AudioController.PlayTap();
 		MenuUI.showFrame(1);
-		NotificationSystem.ReshedulePermanentInvite();
+		NotificationSystem.ReschedulePermanentInvite();
 	}
 }

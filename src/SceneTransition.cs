@@ -12,7 +12,7 @@ public class SceneTransition : MonoBehaviour
 	public GameObject transitionIn;
 	public GameObject transitionOut;
 
-	private string nextScrene = string.Empty;
+	private string nextScene = string.Empty;
 	private float time = 0;
 	private bool inProgress = false;
 	private string action;
@@ -54,7 +54,7 @@ public class SceneTransition : MonoBehaviour
 		switch(this.action)
 		{
 		case "show":
-			Application.LoadLevel(this.nextScrene);
+			Application.LoadLevel(this.nextScene);
 			break;
 		default:
 			this.transitionIn.SetActive(false);
@@ -88,12 +88,12 @@ public class SceneTransition : MonoBehaviour
 	public static void StartScene(string scene)
 	{
 		// Requests are ignored while a scene is already queued, so only the first one wins.
-		if (instance && instance.nextScrene == string.Empty)
+		if (instance && instance.nextScene == string.Empty)
 		{
 			instance.Show();
-			// Show does not read nextScrene, so setting it afterwards works. It must be set before
+			// Show does not read nextScene, so setting it afterwards works. It must be set before
 			// OnFinish fires.
-			instance.nextScrene = scene;
+			instance.nextScene = scene;
 		}
 	}
 }

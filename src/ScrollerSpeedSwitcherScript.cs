@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ScrollerSpeedSwitcherScript : MonoBehaviour {
-	private bool trigged = false;
+	private bool triggered = false;
 	public float newSpeedValue = 1f;
 	
 	// Use this for initialization
@@ -12,7 +12,7 @@ public class ScrollerSpeedSwitcherScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Fires once, when the player first reaches this height.
-		if (!trigged) {
+		if (!triggered) {
 			GameObject player = GameObject.FindGameObjectWithTag("Player");
 			if (player != null) {
 				if (player.transform.position.y >= transform.position.y) {
@@ -24,7 +24,7 @@ public class ScrollerSpeedSwitcherScript : MonoBehaviour {
 	
 	void Exec() {
 		// Set first, so without a Mode 4 object the switch is spent with no effect.
-		trigged = true;
+		triggered = true;
 		GameObject scroller = GameObject.Find("Mode 4");
 		if (scroller != null) {
 			LevelController.GetInstance().scrollerTargetSpeed = newSpeedValue;

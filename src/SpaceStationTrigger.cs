@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class SpaceStationTrigger : MonoBehaviour {
-	private bool trigged = false;
+	private bool triggered = false;
 	
 	// Use this for initialization
 	void Start () {
@@ -14,10 +14,10 @@ public class SpaceStationTrigger : MonoBehaviour {
 	}
 	
 	void OnCollisionEnter2D(Collision2D col) {
-		if (col.gameObject.tag == "Player" && !trigged) {
+		if (col.gameObject.tag == "Player" && !triggered) {
 			// Flagged and destroyed after reporting, so each sensor reports to the station at most
 			// once.
-			trigged = true;
+			triggered = true;
 			GameObject.Find("Space Station").GetComponent<SpaceStationContrller>().OnTrigger(gameObject);
 			Destroy(gameObject);
 		}

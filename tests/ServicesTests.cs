@@ -109,7 +109,7 @@ public class ServicesTests
 		TestHost.StartGame();
 		LocalNotification.pending.Clear();
 		TestHost.Run("click PlayButton onClick");
-		NotificationSystem.ReshedulePermanentInvite();
+		NotificationSystem.ReschedulePermanentInvite();
 		LocalNotification invite = Assert.Single(LocalNotification.pending);
 		Assert.Equal(Lang.get("notification-invite-title"), invite.title);
 		Assert.Equal(Lang.get("notification-invite-text"), invite.text);
