@@ -3,11 +3,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public partial class Sprite : Object { }
-	public partial class AudioClip : Object { }
-	public partial class Material : Object { }
+	public class Sprite : Object { }
+	public class AudioClip : Object { }
+	public class Material : Object { }
 
-	public partial class Renderer : Component
+	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material material;
@@ -15,31 +15,31 @@ namespace UnityEngine
 		public int sortingOrder;
 	}
 
-	public partial class SpriteRenderer : Renderer
+	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
 	}
 
-	public partial class Light : Behaviour
+	public class Light : Behaviour
 	{
 		public float intensity = 1;
 		public Color color = Color.white;
 	}
 
-	public partial class Camera : Behaviour
+	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
 	}
 
-	public partial class ParticleSystem : Component
+	public class ParticleSystem : Component
 	{
 		public bool isPlaying;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 	}
 
-	public partial class AudioSource : Behaviour
+	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
@@ -48,7 +48,7 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
-	public partial class Rigidbody2D : Component
+	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
 		public float angularVelocity, gravityScale = 1, mass = 1;
@@ -67,7 +67,7 @@ namespace UnityEngine
 		public bool IsSleeping() { return asleep; }
 	}
 
-	public partial class Collider2D : Behaviour
+	public class Collider2D : Behaviour
 	{
 		public Vector2 offset;
 		public bool isTrigger;
@@ -86,12 +86,12 @@ namespace UnityEngine
 		}
 	}
 
-	public partial class BoxCollider2D : Collider2D
+	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = Vector2.one;
 	}
 
-	public partial class Collision2D
+	public class Collision2D
 	{
 		public Collider2D collider;
 		public Rigidbody2D rigidbody;
@@ -100,31 +100,31 @@ namespace UnityEngine
 		public Transform transform { get { return collider.transform; } }
 	}
 
-	public partial class Joint2D : Behaviour
+	public class Joint2D : Behaviour
 	{
 		public Rigidbody2D connectedBody;
 	}
 
-	public partial class AnchoredJoint2D : Joint2D
+	public class AnchoredJoint2D : Joint2D
 	{
 		public Vector2 anchor, connectedAnchor;
 		public bool autoConfigureConnectedAnchor;
 	}
 
-	public partial class SpringJoint2D : AnchoredJoint2D
+	public class SpringJoint2D : AnchoredJoint2D
 	{
 		public float distance = 1, frequency = 1, dampingRatio;
 		public bool autoConfigureDistance = true;
 	}
 
-	public partial class DistanceJoint2D : AnchoredJoint2D
+	public class DistanceJoint2D : AnchoredJoint2D
 	{
 		public float distance = 1;
 		public bool autoConfigureDistance = true, maxDistanceOnly;
 	}
 
 	// Plain 2D physics: gravity and velocity for awake dynamic bodies, joints held within their distance, and box contacts.
-	public static partial class Physics2D
+	public static class Physics2D
 	{
 		public static Vector2 gravity = new Vector2(0, -9.81f);
 		internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
@@ -196,18 +196,18 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-	public partial class Graphic : Behaviour
+	public class Graphic : Behaviour
 	{
 		public Color color = Color.white;
 	}
 
-	public partial class Text : Graphic
+	public class Text : Graphic
 	{
 		public string text = string.Empty;
 		public int fontSize = 14;
 	}
 
-	public partial class Image : Graphic
+	public class Image : Graphic
 	{
 		public Sprite sprite;
 	}

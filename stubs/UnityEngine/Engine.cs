@@ -6,7 +6,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-	public static partial class Time
+	public static class Time
 	{
 		public const float frameTime = 0.02f;
 		public static float timeScale = 1;
@@ -33,7 +33,7 @@ namespace UnityEngine
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public partial struct Touch
+	public struct Touch
 	{
 		public int fingerId;
 		public TouchPhase phase;
@@ -47,7 +47,7 @@ namespace UnityEngine
 		UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl, Mouse0, Mouse1, Mouse2
 	}
 
-	public static partial class Input
+	public static class Input
 	{
 		static List<Action> queued = new List<Action>();
 		static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
@@ -111,7 +111,7 @@ namespace UnityEngine
 		}
 	}
 
-	public static partial class Screen
+	public static class Screen
 	{
 		public static int width { get; set; } = 720;
 		public static int height { get; set; } = 1280;
@@ -125,7 +125,7 @@ namespace UnityEngine
 		Japanese, Korean, Polish, Russian, Spanish, Swedish, Turkish, Ukrainian
 	}
 
-	public static partial class Application
+	public static class Application
 	{
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
@@ -148,14 +148,14 @@ namespace UnityEngine
 		}
 	}
 
-	public static partial class SystemInfo
+	public static class SystemInfo
 	{
 		public static string deviceName { get { return Environment.MachineName; } }
 		public static string deviceModel { get { return Environment.OSVersion.Platform.ToString(); } }
 		public static string deviceUniqueIdentifier { get { return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); } }
 	}
 
-	public static partial class Debug
+	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
@@ -164,7 +164,7 @@ namespace UnityEngine
 	}
 
 	// Kept as typed strings ("i:5", "f:1.5", "s:text") in a JSON file that the host names.
-	public static partial class PlayerPrefs
+	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> values;
 
@@ -204,14 +204,14 @@ namespace UnityEngine
 		}
 	}
 
-	public partial class TextAsset : Object
+	public class TextAsset : Object
 	{
 		public string text { get; private set; }
 		public TextAsset(string text) { this.text = text; }
 	}
 
 	// Text assets are read from the Resources folder beside the program; other assets are registered by the host.
-	public static partial class Resources
+	public static class Resources
 	{
 		public static Object Load(string path)
 		{

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public static partial class Host
+	public static class Host
 	{
 		static List<GameObject> all = new List<GameObject>();
 		static List<GameObject> pending = new List<GameObject>();

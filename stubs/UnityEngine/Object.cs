@@ -9,7 +9,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
 
-	public partial class Object
+	public class Object
 	{
 		string m_Name = string.Empty;
 		internal bool destroyed;
@@ -55,7 +55,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed partial class GameObject : Object
+	public sealed class GameObject : Object
 	{
 		internal bool m_Active = true;
 		public string tag = "Untagged";
@@ -165,7 +165,7 @@ namespace UnityEngine
 		}
 	}
 
-	public partial class Component : Object
+	public class Component : Object
 	{
 		internal GameObject m_GameObject;
 		public GameObject gameObject { get { return m_GameObject; } }
@@ -179,7 +179,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 	}
 
-	public partial class Behaviour : Component
+	public class Behaviour : Component
 	{
 		[SerializeField] bool m_Enabled = true;
 		internal bool awoken, started, onEnableSent;
@@ -218,7 +218,7 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	public partial class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -236,7 +236,7 @@ namespace UnityEngine
 		}
 	}
 
-	public partial class Transform : Component, IEnumerable
+	public class Transform : Component, IEnumerable
 	{
 		[SerializeField] Vector3 m_LocalPosition;
 		[SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
@@ -329,7 +329,7 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 
-	public partial class RectTransform : Transform
+	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta;
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
